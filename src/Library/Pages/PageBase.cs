@@ -7,7 +7,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
 {
     internal class PageBase : UserControl
     {
-        protected Entities.Context _context = null!;
+        protected Context _context = null!;
         protected Entities.INavigator _navigator = null!;
 
         public PageBase()

@@ -54,6 +54,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             listBoxEmpresas.DisplayMember = "Descricao";
 
             var selectedCompany = Settings.Default.Company;
+            listBoxEmpresas.SelectedItem = _bindingSourceEmpresas.FirstOrDefault(x => x.Codigo == selectedCompany) ?? listBoxEmpresas.SelectedItem;
         }
 
         public override bool CanGoNext()
