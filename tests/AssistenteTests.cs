@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Ixriren.HumanResources.AcertaPremiosDMR.Helpers;
@@ -44,6 +45,23 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Tests
             Assert.IsType<Parameters_Companies>(assistente.Janela.PaginaAtual);
             Assert.Equal("admin", assistente.Janela.Context.Parameters.UserName);
             Assert.Equal("admin", assistente.Janela.Context.Parameters.Password);
+        }
+
+        [Fact]
+        public void Instalacao_SemUtilizadorAvisa_EAutenticacaoWindowsUsaOUtilizadorDoSistema()
+        {
+            using var erp = new Erp($"INSERT INTO Utilizadores VALUES ('{Environment.UserName}', 'outra');");
+            using var assistente = new Assistente();
+            assistente.Login("", "");
+            Assert.Equal("Indique o login do utilizador a utilizar.", assistente.Mensagens.Single());
+
+            assistente.Campo<CheckBox>("chkWinAuth").Checked = true;
+            var utilizador = assistente.Campo<TextBox>("txtUserName");
+            Assert.Equal(Environment.UserName, utilizador.Text);
+            Assert.False(utilizador.Enabled);
+            assistente.Seguinte();
+            Assert.IsType<Parameters_Companies>(assistente.Janela.PaginaAtual);
+            Assert.Equal(Environment.UserName, assistente.Janela.Context.Parameters.UserName);
         }
 
         [Fact]

@@ -65,6 +65,23 @@ CREATE TRIGGER bloqueia BEFORE UPDATE ON MovimentosFuncionarios WHEN OLD.IdLinha
         }
 
         [Fact]
+        public void Remuneracoes_SemPremioA41Unico_AvisaOuDeixaPorEscolher()
+        {
+            using (var erp = new Erp(demo: "INSERT INTO Remuneracoes VALUES ('R01', 'Vencimento', 'A');"))
+            using (var assistente = Remuneracoes(erp))
+                Assert.Equal("Não existem rendimentos com o tipo 'A41'", assistente.Mensagens.Single());
+
+            using (var erp = new Erp(demo: "INSERT INTO Remuneracoes VALUES ('R01', 'Vencimento', 'A'), ('R10', 'Prémio', 'A41'), ('R11', 'Bónus', 'A41');"))
+            using (var assistente = Remuneracoes(erp))
+            {
+                Assert.Null(assistente.Campo<LookUpEdit>("cbeRemuneracaoPremio").EditValue);
+                assistente.Campo<ToolStripMenuItem>("selecionarTudoToolStripMenuItem").PerformClick();
+                assistente.Seguinte();
+                Assert.Equal("Não existe remuneração de prémio selecionada", assistente.Mensagens.Single());
+            }
+        }
+
+        [Fact]
         public void Funcionarios_ListaQuemTemPremiosNoAno_EDistribuiValorIsento()
         {
             using var erp = new Erp(demo: Demo);
@@ -94,6 +111,7 @@ CREATE TRIGGER bloqueia BEFORE UPDATE ON MovimentosFuncionarios WHEN OLD.IdLinha
             var funcionarios = assistente.Janela.Context.RendimentosDoFuncionarios;
             funcionarios[0].Selected = funcionarios[1].Selected = true;
             funcionarios[0].ValorIsento = 650;
+            funcionarios[0].DetalhesRendimentos[1].ValorIsento = 400;
             funcionarios[1].ValorIsento = 500;
             funcionarios[2].ValorIsento = 200;
 
@@ -101,7 +119,7 @@ CREATE TRIGGER bloqueia BEFORE UPDATE ON MovimentosFuncionarios WHEN OLD.IdLinha
 
             var valores = Erp.Consulta(Path.Combine(erp.Raiz, "Executive", "DEFAULT", "DEMO.db"),
                 "SELECT IdLinha, ValorIrsAli FROM MovimentosFuncionarios WHERE Remuneracao = 'R10' AND Ano = 2025 ORDER BY IdLinha");
-            Assert.Equal(new[] { "11:0", "12:150", "21:400", "22:400", "31:100", "51:200" }, valores.Select(x => $"{x[0]}:{x[1]}"));
+            Assert.Equal(new[] { "11:0", "12:0", "21:400", "22:400", "31:100", "51:200" }, valores.Select(x => $"{x[0]}:{x[1]}"));
             Assert.Equal("O processo foi concluido com erros. Funcionários atualizados: 1 de 2.", assistente.Campo<Label>("lblSucesso").Text);
             var registo = assistente.Campo<TextBox>("textBox1").Text;
             Assert.Matches("Erro ao atualizar F2 - Rui: .*registo bloqueado", registo);

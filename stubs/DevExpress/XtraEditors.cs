@@ -12,6 +12,10 @@ namespace DevExpress.XtraEditors
 {
     public class LabelControl : Label
     {
+        public LabelControl()
+        {
+            AutoSize = true;
+        }
     }
 
     public class ListBoxControl : ListBox, ISupportInitialize
