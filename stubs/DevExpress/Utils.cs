@@ -52,7 +52,7 @@ namespace DevExpress.Utils
         /// <summary>Shows the title, icon and text at a screen point of the active window.</summary>
         public void ShowHint(ToolTipControllerShowEventArgs args, Point screenPoint)
         {
-            var form = Form.ActiveForm;
+            var form = Form.ActiveForm ?? (Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null);
             if (form == null)
                 return;
             toolTip.ToolTipTitle = args.Title;
