@@ -189,8 +189,7 @@ namespace DevExpress.XtraEditors
             foreach (var editorButton in Properties.Buttons)
             {
                 var limpa = editorButton.Kind == ButtonPredefines.Clear;
-                var botao = new Button { Text = limpa ? "X" : "»", Dock = DockStyle.Right, Width = 20, Cursor = Cursors.Arrow, FlatStyle = FlatStyle.Flat, Padding = Padding.Empty };
-                botao.FlatAppearance.BorderSize = 0;
+                var botao = new Label { Text = limpa ? "X" : "»", Dock = DockStyle.Right, Width = 18, Cursor = Cursors.Hand, TextAlign = ContentAlignment.MiddleCenter, BackColor = SystemColors.Control };
                 botao.Click += (s, e) =>
                 {
                     if (limpa)
