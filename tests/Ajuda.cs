@@ -27,13 +27,12 @@ INSERT INTO Modulos VALUES ('RH', '10.20.0.2045');";
             Instancia("Executive", "DEFAULT", plataforma, demo);
         }
 
-        public string Instancia(string linha, string instancia, string plataforma, string demo = "")
+        public void Instancia(string linha, string instancia, string plataforma, string demo = "")
         {
             var pasta = Path.Combine(Raiz, linha, instancia);
             Directory.CreateDirectory(pasta);
             Executa(Path.Combine(pasta, "plataforma.db"), "plataforma.sql", plataforma);
             Executa(Path.Combine(pasta, "DEMO.db"), "empresa.sql", demo);
-            return pasta;
         }
 
         public static List<object[]> Consulta(string ficheiro, string sql)

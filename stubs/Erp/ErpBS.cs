@@ -49,8 +49,6 @@ namespace ErpBS100
 
         private void FechaTransaccao(bool confirma)
         {
-            if (transacao == null)
-                throw new InvalidOperationException("Não existe nenhuma transação iniciada.");
             if (confirma)
                 transacao.Commit();
             else
