@@ -68,6 +68,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Tests
         public void Instalacao_InstanciaIxrirenId_MostraBotaoQuePreencheUtilizador()
         {
             using var erp = new Erp(Erp.Plataforma + "INSERT INTO Instancia VALUES (1);");
+            erp.Instancia("Executive", "OUTRA", Erp.Plataforma);
             using var assistente = new Assistente { ContaIxriren = new[] { "ana@ixriren.pt", "segredo" } };
             var botao = assistente.Campo<Button>("btnLoginIxrirenId");
             Assert.True(botao.Visible);
@@ -76,6 +77,10 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Tests
 
             Assert.Equal("ana@ixriren.pt", assistente.Campo<TextBox>("txtUserName").Text);
             Assert.Equal("segredo", assistente.Campo<TextBox>("txtPassword").Text);
+
+            assistente.Campo<ComboBox>("lookUpInstancia").SelectedItem = "OUTRA";
+            Assert.False(botao.Visible);
+            Assert.True(assistente.Campo<TextBox>("txtUserName").Enabled);
         }
     }
 }

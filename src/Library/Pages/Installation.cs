@@ -189,16 +189,18 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
                     txtPassword.Enabled = false;
                     chkWinAuth.Enabled = false;
                     btnLoginIxrirenId.Visible = true;
+                    return;
                 }
-
-                return;
             }
 
             btnLoginIxrirenId.Visible = false;
             txtUserName.Enabled = true;
             txtPassword.Enabled = true;
             chkWinAuth.Enabled = true;
-            _context.Engine.Initialize(_context.Parameters.SelectedProduct, null);
+            if (instanciaString == null)
+            {
+                _context.Engine.Initialize(_context.Parameters.SelectedProduct, null);
+            }
         }
 
         private async void btnLogin_Click(object sender, EventArgs e)
