@@ -117,7 +117,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>Checked list bound to DataSource (its items are the bound objects); values are read through ValueMember.</summary>
+    /// <summary>Checked list bound to DataSource (its items are the bound objects); values are read through ValueMember, and the checked items of a bound list are their values.</summary>
     public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
         private object dataSource;
@@ -140,6 +140,17 @@ namespace DevExpress.XtraEditors
         public new string ValueMember { get; set; }
 
         public int ItemCount => Items.Count;
+
+        public new IList CheckedItems
+        {
+            get
+            {
+                var itens = new ArrayList();
+                foreach (int index in CheckedIndices)
+                    itens.Add(dataSource == null ? Items[index] : GetItemValue(index));
+                return itens;
+            }
+        }
 
         public object GetItemValue(int index)
         {

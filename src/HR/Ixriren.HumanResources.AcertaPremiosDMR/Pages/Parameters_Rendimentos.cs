@@ -103,7 +103,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
                 throw new Exception("Não existe nenhuma Remuneração de Retribuição Anual selecionada.");
             }
 
-            _context.TiposDeRendimentosAnuaisSelecionados = chkListBoxRemunRetribuicaoAnual.CheckedItems.OfType<Rendimento>().ToList();
+            _context.TiposDeRendimentosAnuaisSelecionados = ((IEnumerable<Rendimento>)chkListBoxRemunRetribuicaoAnual.DataSource).Where(x => chkListBoxRemunRetribuicaoAnual.CheckedItems.OfType<string>().Contains(x.Codigo)).ToList();
             _context.AnoProcessamento = Convert.ToInt32(speExercicio.Value);
             return true;
         }
