@@ -34,17 +34,17 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
         #region Methods
         public virtual IEnumerable<string> GetInstances(DtoProduct product, ProgressChangedEventHandler progress = null)
         {
-            progress.Invoke(null, new ProgressChangedEventArgs(0, "A obter produtos..."));
-            var result = this.GetInstances(product, progress);
-            progress.Invoke(null, new ProgressChangedEventArgs(100, "Processo concluído."));
+            progress?.Invoke(null, new ProgressChangedEventArgs(0, "A obter produtos..."));
+            var result = new List<string>();
+            progress?.Invoke(null, new ProgressChangedEventArgs(100, "Processo concluído."));
             return result;
         }
 
         public virtual List<DtoProduct> GetSupportedProducts(ProgressChangedEventHandler progress = null)
         {
-            progress.Invoke(null, new ProgressChangedEventArgs(0, "A obter produtos..."));
-            var result = this.GetSupportedProducts(progress);
-            progress.Invoke(null, new ProgressChangedEventArgs(100, "Processo concluído."));
+            progress?.Invoke(null, new ProgressChangedEventArgs(0, "A obter produtos..."));
+            var result = new List<DtoProduct>();
+            progress?.Invoke(null, new ProgressChangedEventArgs(100, "Processo concluído."));
             return result;
         }
 
@@ -58,9 +58,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
         public virtual ErpUser ValidateLogin(string user, string pwd, bool WinAuth, ProgressChangedEventHandler progress)
         {
             progress.Invoke(null, new ProgressChangedEventArgs(0, "A autenticar..."));
-            var result = this.ValidateLogin(user, pwd, WinAuth, progress);
-            progress.Invoke(null, new ProgressChangedEventArgs(100, "Autenticação concluída."));
-            return result;
+            throw new NotSupportedException("Operação não suportada por este motor do ERP.");
         }
 
         public virtual bool IsUsingIxrirenId()
@@ -81,7 +79,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
         public virtual bool UserHasRequiredPermissions(string user, string empresa, ProgressChangedEventHandler progress)
         {
             progress.Invoke(null, new ProgressChangedEventArgs(0, "A obter premissões necessárias..."));
-            var result = UserHasRequiredPermissions(user, empresa, progress);
+            var result = false;
             progress.Invoke(null, new ProgressChangedEventArgs(100, "Premissões obtidas."));
             return result;
         }
@@ -93,7 +91,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
         public virtual BindingList<Company> ObterEmpresas(ProgressChangedEventHandler progress)
         {
             progress.Invoke(null, new ProgressChangedEventArgs(0, "A obter empresas..."));
-            BindingList<Company> result = ObterEmpresas(progress);
+            BindingList<Company> result = new BindingList<Company>();
 
             progress.Invoke(null, new ProgressChangedEventArgs(100, "Autenticação concluída."));
             return result;
@@ -204,7 +202,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
         public virtual IEnumerable<RendimentoFuncionario> ObtemListaRendimentosDosFuncionarios(Company company, string codMovs, int ano, ProgressChangedEventHandler progress)
         {
             progress.Invoke(null, new ProgressChangedEventArgs(0, "A obter lista rendimentos funcionários..."));
-            var result =  ObtemListaRendimentosDosFuncionarios(company, codMovs, ano, progress);
+            var result = new List<RendimentoFuncionario>();
             progress.Invoke(null, new ProgressChangedEventArgs(100, "Concluído."));
             return result;
         }
@@ -212,7 +210,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
         public virtual IEnumerable<DetalheRendimento> ObtemListaDetalhesRendimentosDosFuncionarios(Company company, string codMov, int ano, ProgressChangedEventHandler progress)
         {
             progress.Invoke(null, new ProgressChangedEventArgs(0, "A obter lista detalhes rendimentos funcionários..."));
-            var result = ObtemListaDetalhesRendimentosDosFuncionarios(company, codMov, ano, progress);
+            var result = new List<DetalheRendimento>();
             progress.Invoke(null, new ProgressChangedEventArgs(100, "Concluído."));
             return result;
         }
@@ -220,7 +218,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
         public virtual IEnumerable<Rendimento> ObtemRendimentos(Company company, ProgressChangedEventHandler progress)
         {
             progress.Invoke(null, new ProgressChangedEventArgs(0, "A obter rendimentos..."));
-            var result = ObtemRendimentos(company, progress);
+            var result = new List<Rendimento>();
             progress.Invoke(null, new ProgressChangedEventArgs(100, "Concluído."));
             return result;
         }
@@ -228,19 +226,19 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
         public virtual IEnumerable<ParametrosRHP> ObtemParamentrosRHP(Company company, ProgressChangedEventHandler progress)
         {
             progress.Invoke(null, new ProgressChangedEventArgs(0, "A obter parametros RHP..."));
-            var result = ObtemParamentrosRHP(company, progress);
+            var result = new List<ParametrosRHP>();
             progress.Invoke(null, new ProgressChangedEventArgs(100, "Concluído."));
             return result;
         }
 
         public virtual void CriaQueryUpdate(System.Text.StringBuilder stringBuilder, int numProc, int idLinha, double novoValor, int percentagemProgress, ProgressChangedEventHandler progress)
         {
-            CriaQueryUpdate(stringBuilder, numProc, idLinha, novoValor, percentagemProgress, progress);
+            throw new NotSupportedException("Operação não suportada por este motor do ERP.");
         }
 
         public virtual bool AtualizaValorIrsAli(Company company, System.Text.StringBuilder stringBuilder, int percentagemProgress, ProgressChangedEventHandler progress)
         {
-            return AtualizaValorIrsAli(company, stringBuilder, percentagemProgress, progress);
+            throw new NotSupportedException("Operação não suportada por este motor do ERP.");
         }
         #endregion
 
