@@ -223,7 +223,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
             return result;
         }
 
-        public virtual IEnumerable<ParametrosRHP> ObtemParamentrosRHP(Company company, ProgressChangedEventHandler progress)
+        public virtual IEnumerable<ParametrosRHP> ObtemParametrosRHP(Company company, ProgressChangedEventHandler progress)
         {
             progress.Invoke(null, new ProgressChangedEventArgs(0, "A obter parametros RHP..."));
             var result = new List<ParametrosRHP>();

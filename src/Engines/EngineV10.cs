@@ -132,7 +132,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
             return result;
         }
 
-        public override IEnumerable<ParametrosRHP> ObtemParamentrosRHP(Company company, ProgressChangedEventHandler progress)
+        public override IEnumerable<ParametrosRHP> ObtemParametrosRHP(Company company, ProgressChangedEventHandler progress)
         {
             Notifica(progress, 0, "A obter parametros RHP...");
             var result = GetData<ParametrosRHP>(company, "SELECT Remuneracao AS Codigo FROM ParametrosRHP").ToList();

@@ -40,7 +40,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             using (var frm = new ProgressForm((p, a) =>
             {
                 rendimentos = _context.Engine.ObtemRendimentos(_context.Parameters.SelectedCompany, p).ToList();
-                rendimentosParametros = _context.Engine.ObtemParamentrosRHP(_context.Parameters.SelectedCompany, p).ToList();
+                rendimentosParametros = _context.Engine.ObtemParametrosRHP(_context.Parameters.SelectedCompany, p).ToList();
                 if (a.Cancel)
                 {
                     throw new OperationCanceledException();
