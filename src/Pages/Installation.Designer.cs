@@ -34,7 +34,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             this.chkWinAuth = new System.Windows.Forms.CheckBox();
             this.label2 = new System.Windows.Forms.Label();
             this.txtUserName = new System.Windows.Forms.TextBox();
-            this.cmbLogin = new System.Windows.Forms.Label();
+            this.lblUserName = new System.Windows.Forms.Label();
             this.lblPassword = new System.Windows.Forms.Label();
             this.txtPassword = new System.Windows.Forms.TextBox();
             this.groupInstallation = new System.Windows.Forms.Panel();
@@ -100,14 +100,14 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             this.txtUserName.Size = new System.Drawing.Size(152, 21);
             this.txtUserName.TabIndex = 7;
             // 
-            // cmbLogin
+            // lblUserName
             // 
-            this.cmbLogin.AutoSize = true;
-            this.cmbLogin.Location = new System.Drawing.Point(47, 50);
-            this.cmbLogin.Name = "cmbLogin";
-            this.cmbLogin.Size = new System.Drawing.Size(55, 13);
-            this.cmbLogin.TabIndex = 6;
-            this.cmbLogin.Text = "Utilizador:";
+            this.lblUserName.AutoSize = true;
+            this.lblUserName.Location = new System.Drawing.Point(47, 50);
+            this.lblUserName.Name = "lblUserName";
+            this.lblUserName.Size = new System.Drawing.Size(55, 13);
+            this.lblUserName.TabIndex = 6;
+            this.lblUserName.Text = "Utilizador:";
             // 
             // lblPassword
             // 
@@ -146,7 +146,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             this.lookUpInstancia.Name = "lookUpInstancia";
             this.lookUpInstancia.Size = new System.Drawing.Size(152, 21);
             this.lookUpInstancia.TabIndex = 8;
-            this.lookUpInstancia.SelectedIndexChanged += new System.EventHandler(this.lookUpInstancia_EditValueChanged);
+            this.lookUpInstancia.SelectedIndexChanged += new System.EventHandler(this.lookUpInstancia_SelectedIndexChanged);
             // 
             // lookUpLinha
             // 
@@ -155,7 +155,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             this.lookUpLinha.Name = "lookUpLinha";
             this.lookUpLinha.Size = new System.Drawing.Size(280, 21);
             this.lookUpLinha.TabIndex = 7;
-            this.lookUpLinha.SelectedIndexChanged += new System.EventHandler(this.lookUpLinha_EditValueChanged);
+            this.lookUpLinha.SelectedIndexChanged += new System.EventHandler(this.lookUpLinha_SelectedIndexChanged);
             // 
             // groupUser
             // 
@@ -164,7 +164,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             this.groupUser.Controls.Add(this.txtPassword);
             this.groupUser.Controls.Add(this.chkWinAuth);
             this.groupUser.Controls.Add(this.lblPassword);
-            this.groupUser.Controls.Add(this.cmbLogin);
+            this.groupUser.Controls.Add(this.lblUserName);
             this.groupUser.Controls.Add(this.txtUserName);
             this.groupUser.Dock = System.Windows.Forms.DockStyle.Top;
             this.groupUser.Location = new System.Drawing.Point(8, 126);
@@ -181,7 +181,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             this.btnLoginIxrirenId.Text = "Login Ixriren Account";
             this.btnLoginIxrirenId.UseVisualStyleBackColor = true;
             this.btnLoginIxrirenId.Visible = false;
-            this.btnLoginIxrirenId.Click += new System.EventHandler(this.btnLogin_Click);
+            this.btnLoginIxrirenId.Click += new System.EventHandler(this.btnLoginIxrirenId_Click);
             // 
             // Installation
             // 
@@ -207,7 +207,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.TextBox txtUserName;
-        private System.Windows.Forms.Label cmbLogin;
+        private System.Windows.Forms.Label lblUserName;
         private System.Windows.Forms.Label lblPassword;
         private System.Windows.Forms.TextBox txtPassword;
         private System.Windows.Forms.CheckBox chkWinAuth;

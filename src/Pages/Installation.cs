@@ -129,7 +129,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             return Resources.Stepper_1;
         }
 
-        private async void lookUpLinha_EditValueChanged(object sender, EventArgs e)
+        private async void lookUpLinha_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (lookUpLinha.SelectedValue is not DtoProduct produtoSelecionado)
             {
@@ -170,11 +170,11 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
                     lookUpInstancia.Enabled = false;
                     lookUpInstancia.SelectedIndex = -1;
                 }
-                lookUpInstancia_EditValueChanged(lookUpInstancia, new EventArgs());
+                lookUpInstancia_SelectedIndexChanged(lookUpInstancia, new EventArgs());
             }
         }
 
-        private void lookUpInstancia_EditValueChanged(object sender, EventArgs e)
+        private void lookUpInstancia_SelectedIndexChanged(object sender, EventArgs e)
         {
             var instanciaString = lookUpInstancia.SelectedValue as string;
             _context.Parameters.SelectedInstance = instanciaString;
@@ -203,7 +203,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             }
         }
 
-        private async void btnLogin_Click(object sender, EventArgs e)
+        private async void btnLoginIxrirenId_Click(object sender, EventArgs e)
         {
             var user = await _context.Engine.GetIxrirenIdLogin();
             if (user != null && user.IsIxrirenId)
