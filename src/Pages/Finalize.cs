@@ -47,7 +47,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             {
                 using (var f = new ProgressForm((p, a) =>
                 {
-                    msg = AtualizaValorIRSALi(_context.Parameters.SelectedCompany, logger, p, a);
+                    msg = AtualizaValorIrsAli(_context.Parameters.SelectedCompany, logger, p, a);
                 }))
                 {
                     if (f.ShowDialog(this) != DialogResult.OK && f.Exception != null)
@@ -74,7 +74,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             return $"O processo foi concluido com sucesso. Funcionários atualizados: {updatedCount} de {total}.";
         }
 
-        public string AtualizaValorIRSALi(
+        public string AtualizaValorIrsAli(
             Ixriren.HumanResources.AcertaPremiosDMR.Entities.Company company,
             Ixriren.HumanResources.AcertaPremiosDMR.Entities.ILogger logger,
             ProgressChangedEventHandler progress,

@@ -196,7 +196,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             speExercicio = new SpinEdit();
             lblExercicio = new LabelControl();
             lblTipoRemuneracaoRetribuicaoAnual = new LabelControl();
-            lblTipoRemuracaoPremio = new LabelControl();
+            lblTipoRemuneracaoPremio = new LabelControl();
             chkListBoxRemunRetribuicaoAnual = new CheckedListBoxControl();
             contextMenuStripRemun = new ContextMenuStrip(components);
             selecionarTudoToolStripMenuItem = new ToolStripMenuItem();
@@ -252,13 +252,13 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             lblTipoRemuneracaoRetribuicaoAnual.TabIndex = 3;
             lblTipoRemuneracaoRetribuicaoAnual.Text = "Selecione a(s) Remunerações a considerar para o cálculo da Retribuição Anual:";
             // 
-            // lblTipoRemuracaoPremio
+            // lblTipoRemuneracaoPremio
             // 
-            lblTipoRemuracaoPremio.Location = new System.Drawing.Point(11, 36);
-            lblTipoRemuracaoPremio.Name = "lblTipoRemuracaoPremio";
-            lblTipoRemuracaoPremio.Size = new System.Drawing.Size(177, 13);
-            lblTipoRemuracaoPremio.TabIndex = 1;
-            lblTipoRemuracaoPremio.Text = "Selecione a Remuneração do Prémio:";
+            lblTipoRemuneracaoPremio.Location = new System.Drawing.Point(11, 36);
+            lblTipoRemuneracaoPremio.Name = "lblTipoRemuneracaoPremio";
+            lblTipoRemuneracaoPremio.Size = new System.Drawing.Size(177, 13);
+            lblTipoRemuneracaoPremio.TabIndex = 1;
+            lblTipoRemuneracaoPremio.Text = "Selecione a Remuneração do Prémio:";
             // 
             // chkListBoxRemunRetribuicaoAnual
             // 
@@ -325,7 +325,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
             Controls.Add(lblExercicio);
             Controls.Add(cbeRemuneracaoPremio);
             Controls.Add(lblTipoRemuneracaoRetribuicaoAnual);
-            Controls.Add(lblTipoRemuracaoPremio);
+            Controls.Add(lblTipoRemuneracaoPremio);
             Font = new System.Drawing.Font("Tahoma", 8.25F);
             Name = "Parameters_Rendimentos";
             Padding = new Padding(8);
@@ -346,7 +346,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Pages
         private LabelControl lblExercicio;
         private LookUpEdit cbeRemuneracaoPremio;
         private LabelControl lblTipoRemuneracaoRetribuicaoAnual;
-        private LabelControl lblTipoRemuracaoPremio;
+        private LabelControl lblTipoRemuneracaoPremio;
         private CheckedListBoxControl chkListBoxRemunRetribuicaoAnual;
         private ContextMenuStrip contextMenuStripRemun;
         private ToolStripMenuItem selecionarTudoToolStripMenuItem;
