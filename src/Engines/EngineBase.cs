@@ -248,9 +248,9 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
             Type objectType = typeof(T);
             T item = new T(); 
 
-            foreach (var column in tableRow.Table.Columns)
+            foreach (DataColumn column in tableRow.Table.Columns)
             {
-                string columnName = ((DataColumn)column).ColumnName;
+                string columnName = column.ColumnName;
                 System.Reflection.PropertyInfo property = objectType.GetProperty(columnName.ToLower(), System.Reflection.BindingFlags.IgnoreCase | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public);
 
                 if (property != null)
@@ -292,8 +292,7 @@ namespace Ixriren.HumanResources.AcertaPremiosDMR.Engines
             var results = new List<T>();
             foreach (DataRow row in datatable.Rows)
             {
-                T obj = ConvertToEntity<T>(row);
-                results.Add(obj);
+                results.Add(ConvertToEntity<T>(row));
             }           
             return results;
         }
